@@ -1,0 +1,25 @@
+using UnityEngine;
+
+public class CameraController : MonoBehaviour
+{
+    void Start()
+    {
+
+    }
+
+    public void Shake()
+    {
+        new ProgressionFloat(4f, 5f, .3f, x =>
+        {
+            Camera.main.orthographicSize = x;
+            var pos = (Vector3)UnityEngine.Random.insideUnitSphere / 3f;
+            pos.z = Camera.main.transform.position.z;
+            Camera.main.transform.position = pos;
+        });
+    }
+
+    void Update()
+    {
+
+    }
+}

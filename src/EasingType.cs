@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public enum EasingType
+{
+    Step,
+    Linear,
+    Sine,
+    Quadratic,
+    Cubic,
+    Quartic,
+    Quintic
+}

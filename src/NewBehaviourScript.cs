@@ -1,0 +1,17 @@
+/*
+ * Empty MonoBehaviour; its Start and Update do nothing when attached.
+ */
+using UnityEngine;
+
+public class NewBehaviourScript : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+		
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class PanelComponent : MonoBehaviour
+{
+    public virtual PanelComponent Run() { return this; }
+}

@@ -1,0 +1,170 @@
+using System.Collections;
+using UnityEngine;
+
+public class ProgressionFloat
+{
+    public delegate void Updated(float v);
+    public delegate void Updated2(float v, float d);
+    public delegate void Done();
+
+    private bool cancel = false;
+
+    public bool Paused { get; private set; }
+
+    public ProgressionFloat(float valBefore, float valAfter, float time, Updated action1, Done action3 = null)
+    {
+        Coroutines.Start(Start(valBefore, valAfter, time, null, EasingType.Sine, action1, null, action3));
+    }
+
+    public ProgressionFloat(float valBefore, float valAfter, float time, EasingType easingType, Updated action1, Done action3 = null)
+    {
+        Coroutines.Start(Start(valBefore, valAfter, time, null, easingType, action1, null, action3));
+    }
+
+    public ProgressionFloat(float valBefore, float valAfter, float time, float? resetDelay, Updated action1, Done action3 = null)
+    {
+        Coroutines.Start(Start(valBefore, valAfter, time, resetDelay, EasingType.Sine, action1, null, action3));
+    }
+
+    public ProgressionFloat(float valBefore, float valAfter, float time, float? resetDelay, EasingType easingType, Updated action1, Done action3 = null)
+    {
+        Coroutines.Start(Start(valBefore, valAfter, time, resetDelay, easingType, action1, null, action3));
+    }
+
+    public ProgressionFloat(float valBefore, float valAfter, float time, Updated2 action2, Done action3 = null)
+    {
+        Coroutines.Start(Start(valBefore, valAfter, time, null, EasingType.Sine, null, action2, action3));
+    }
+
+    public ProgressionFloat(float valBefore, float valAfter, float time, EasingType easingType, Updated2 action2, Done action3 = null)
+    {
+        Coroutines.Start(Start(valBefore, valAfter, time, null, easingType, null, action2, action3));
+    }
+
+    public ProgressionFloat(float valBefore, float valAfter, float time, float? resetDelay, Updated2 action2, Done action3 = null)
+    {
+        Coroutines.Start(Start(valBefore, valAfter, time, resetDelay, EasingType.Sine, null, action2, action3));
+    }
+
+    public ProgressionFloat(float valBefore, float valAfter, float time, float? resetDelay, EasingType easingType, Updated2 action2, Done action3 = null)
+    {
+        Coroutines.Start(Start(valBefore, valAfter, time, resetDelay, easingType, null, action2, action3));
+    }
+
+    IEnumerator Start(float valBefore, float valAfter, float time, float? resetDelay, EasingType easingType, Updated action1, Updated2 action2, Done action3)
+    {
+        var progress = 0f;
+        {
+            var rate = 1f / time;
+            {
+                var valCurrent = valBefore;
+                {
+                    float[] pts = new float[2] { valBefore, valAfter };
+                    {
+                        var progression = GameObject.Find("Canvas/Progression").GetComponent<Progression>();
+                        {
+                            while (progress < 1f)
+                            {
+                                if (cancel || progression.IsGameOver)
+                                {
+                                    yield break;
+                                }
+
+                                if (Paused)
+                                {
+                                    yield return null;
+                                }
+
+                                var valPrevious = valCurrent;
+                                valCurrent = Spline.ScalarInterp(pts, progress, easingType, true, true);
+                                progress += Time.deltaTime * rate;
+
+                                if (action1 != null) action1(valCurrent);
+                                if (action2 != null) action2(valCurrent, valCurrent - valPrevious);
+
+                                yield return null;
+                            }
+
+                            {
+                                var valPrevious = valCurrent;
+                                valCurrent = valAfter;
+
+                                if (action1 != null) action1(valCurrent);
+                                if (action2 != null) action2(valCurrent, valCurrent - valPrevious);
+                            }
+                        }
+                    }
+                }
+            }
+        }
+
+        if (action3 != null) action3();
+
+        if (resetDelay != null)
+        {
+            yield return new WaitForSeconds((float)resetDelay);
+            Coroutines.Start(Start(valAfter, valBefore, time, null, easingType, action1, action2, null));
+        }
+    }
+
+    public void Cancel()
+    {
+        cancel = true;
+    }
+
+    public void Pause()
+    {
+        Paused = true;
+    }
+
+    public void Unpause()
+    {
+        Paused = false;
+    }
+}
+
+public static class ProgressionFloat2
+{
+    public delegate void Updated(float v);
+    public delegate void Done();
+
+    public static void Start()
+    {
+        Debug.Log("STARTING");
+        Coroutines.Start( _Start(0f, 10f, 20f, null, EasingType.Sine, null, (() => { Debug.Log("DONE!"); })) );
+    }
+
+    static IEnumerator _Start(float valBefore, float valAfter, float time, float? resetDelay, EasingType easingType, Updated action1, Done action2)
+    {
+        var progress = 0f;
+        {
+            var rate = 1f / time;
+            {
+                float[] pts = new float[2] { valBefore, valAfter };
+                {
+                    while (progress < 1f)
+                    {
+                        var valCurrent = Spline.ScalarInterp(pts, progress, easingType, true, true);
+                        progress += Time.deltaTime * rate;
+
+                        if (action1 != null) action1(valCurrent);
+                        yield return null;
+                    }
+
+                    {
+                        var valCurrent = valAfter;
+                        if (action1 != null) action1(valCurrent);
+                    }
+                }
+            }
+        }
+
+        if (action2 != null) action2();
+
+        if (resetDelay != null)
+        {
+            yield return new WaitForSeconds((float)resetDelay);
+            Coroutines.Start(_Start(valAfter, valBefore, time, null, easingType, action1, null));
+        }
+    }
+}

@@ -1,0 +1,4 @@
+public class _Coroutines : MonoSingleton<_Coroutines>
+{
+    protected _Coroutines() { }
+}
