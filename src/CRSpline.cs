@@ -30,6 +30,8 @@ public static class CRSpline
 			segmentLength[i] = currLength;
 			globalLength += currLength;
 		}
+		// The curve runs from pts[1] to pts[pts.Length - 2]; the two end segments only steer it.
+		globalLength -= segmentLength[0] + segmentLength[pts.Length - 2];
 
 		int tSec = 1;
 		float currLen = 0;

@@ -72,7 +72,7 @@ public class MissionButtonMashing : Mission
             // CurrentState is read as the zero-based slot of the expected key, so state 0
             // highlights Button1 and state 1 highlights Button2.
             var btn = this.transform.Find("Button" + (objective.CurrentState + 1)).GetComponent<UnityEngine.UI.Image>();
-            btn.sprite = UnityEngine.Resources.Load<UnityEngine.Sprite>("Images/Panel/Touches/" + objective.GetExpectedKey() + "_KeyPress");
+            btn.sprite = UnityEngine.Resources.Load<UnityEngine.Sprite>("Images/Panel/Touches/" + objective.GetExpectedKey().ToUpper() + "_KeyPress");
         }
 
         // Both sprite swaps run before UpdateAndCheckInput, so they use the expected key as it
@@ -80,7 +80,7 @@ public class MissionButtonMashing : Mission
         if (UnityEngine.Input.GetKeyUp(objective.GetExpectedKey()))
         {
             var btn = this.transform.Find("Button" + (objective.CurrentState + 1)).GetComponent<UnityEngine.UI.Image>();
-            btn.sprite = UnityEngine.Resources.Load<UnityEngine.Sprite>("Images/Panel/Touches/" + objective.GetExpectedKey() + "_Key");
+            btn.sprite = UnityEngine.Resources.Load<UnityEngine.Sprite>("Images/Panel/Touches/" + objective.GetExpectedKey().ToUpper() + "_Key");
         }
 
         if (objective.UpdateAndCheckInput())

@@ -70,7 +70,7 @@ public class ProgressionFloat
                                     yield break;
                                 }
 
-                                if (Paused)
+                                while (Paused)
                                 {
                                     yield return null;
                                 }
