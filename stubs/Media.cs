@@ -174,7 +174,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime => 1 / 60f;
-        public static float time => (float)(Engine.frame / 60.0);
     }
 
     public static class Screen
