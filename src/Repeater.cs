@@ -16,7 +16,7 @@ public class Repeater
     {
         while (!cancel)
         {
-            while (Paused) yield return null;
+            if (Paused) yield return null;
 
             if (action != null) action();
 
