@@ -21,7 +21,7 @@ public class Arrow : MonoBehaviour
     public void Hide()
     {
         transform.localScale = Vector3.zero;
-        Destroy(GetComponent<ScaleComponent>());
+        DestroyImmediate(GetComponent<ScaleComponent>());
     }
 
     void Awake()

@@ -28,6 +28,12 @@ namespace UnityEngine
             if ((object)obj != null) Engine.destroyQueue.Add(obj);
         }
 
+        /// <summary>Carried out at once.</summary>
+        public static void DestroyImmediate(Object obj)
+        {
+            if ((object)obj != null) Engine.DestroyNow(obj);
+        }
+
         public static Object Instantiate(Object original, Transform parent) => Engine.Instantiate((GameObject)original, parent);
 
         public static void DontDestroyOnLoad(Object target) => Engine.kept.Add(((GameObject)target).transform.root.gameObject);
@@ -98,13 +104,23 @@ namespace UnityEngine
     public class Component : Object
     {
         public GameObject gameObject { get; internal set; }
-        public Transform transform => gameObject.transform;
+
+        /// <summary>Reaching a destroyed component's transform throws MissingReferenceException, as in Unity.</summary>
+        public Transform transform => destroyed
+            ? throw new MissingReferenceException("a destroyed " + GetType().Name + " was asked for its transform")
+            : gameObject.transform;
 
         public override string name { get => gameObject.name; set => gameObject.name = value; }
 
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
         public T[] GetComponentsInChildren<T>() => gameObject.GetComponentsInChildren<T>();
+    }
+
+    /// <summary>Thrown on reaching a destroyed component's transform.</summary>
+    public class MissingReferenceException : Exception
+    {
+        public MissingReferenceException(string message) : base(message) { }
     }
 
     /// <summary>

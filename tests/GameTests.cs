@@ -105,6 +105,16 @@ public class GameTests : Play
     }
 
     [Fact]
+    public void AMissionWonDuringTheArrowsScaleInLeavesTheArrowHidden()
+    {
+        StartOneAnchor("MissionDecrypte1");
+        WaitFor<MissionCodeCache>();
+        Do("wait 0.3", "key k", "wait 1");
+        Assert.Equal(0.3f, CursorX, 4);
+        Assert.Equal(Vector3.zero, Anchor.Find("Arrow").localScale);
+    }
+
+    [Fact]
     public void ALostGameEndsInGameOverAndAKeyBringsTheTitleBack()
     {
         Start("MissionOil");
