@@ -42,7 +42,7 @@ public static class CRSpline
 			double endpoint = (currLen + segmentLength[tSec]) / globalLength;
 
 			u = (double)(t - starpoint) / (endpoint - starpoint);
-			if(u < 0 || u > 1)
+			if((u < 0 || u > 1) && tSec < numSections)
 			{
 				currLen += segmentLength[tSec];
 				tSec++;

@@ -15,7 +15,7 @@ public class CameraController : MonoBehaviour
             var pos = (Vector3)UnityEngine.Random.insideUnitSphere / 3f;
             pos.z = Camera.main.transform.position.z;
             Camera.main.transform.position = pos;
-        });
+        }, () => Camera.main.transform.position = new Vector3(0, 0, Camera.main.transform.position.z));
     }
 
     void Update()

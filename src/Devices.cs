@@ -7,7 +7,7 @@ public class Devices : MonoBehaviour
 
     void Awake()
     {
-        webcam = new WebCamTexture(0, Screen.width, Screen.height);
+        webcam = new WebCamTexture(Screen.width, Screen.height);
         webcam.Play();
 
 		string[] devices = Input.GetJoystickNames();

@@ -42,6 +42,14 @@ public class MissionAnchors : MonoBehaviour
             return;
         }
 
+        // An anchor whose missions all need a missing gamepad or webcam waits again rather than
+        // re-rolling for ever.
+        if (!availableMissions.Exists(m => (m != "MissionStick" || Devices.gamepadDetected) && (m != "MissionHideCam" || Devices.webcam.isPlaying)))
+        {
+            WaitForSpawn();
+            return;
+        }
+
         var spawned = false;
         while (!spawned)
         {

@@ -122,9 +122,14 @@ public class MissionEntrerCode : Mission
         if (objective.CurrentState >= objective.Pattern.Length)
         {
             for (int i = 0; i < 5; i++)
-                signals[i].Cancel();
+                signals[i]?.Cancel();
             return;
         }
+
+        // A key typed while the row still slides stops those slides, so none drags a button out of
+        // its new slot.
+        for (int i = 0; i < 3; i++)
+            signals[i]?.Cancel();
 
         // Buttons 1 to 4 form a ring and firstIndex marks the front one: with firstIndex 0 the
         // order is Button1, 2, 3, 4; with firstIndex 1 it becomes Button2, 3, 4, then Button1 at

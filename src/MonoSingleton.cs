@@ -5,8 +5,8 @@ public class MonoSingleton<T> : UnityEngine.MonoBehaviour
     where T : UnityEngine.MonoBehaviour
 {
     /// <summary>
-    /// Static per closed generic type and never cleared once set, so Instance returns null for that
-    /// T afterwards.
+    /// Static per closed generic type and set when the application quits, after which Instance
+    /// returns null for that T.
     /// </summary>
     private static bool applicationIsQuitting = false;
 
@@ -68,9 +68,9 @@ public class MonoSingleton<T> : UnityEngine.MonoBehaviour
         }
     }
 
-    public void OnDestroy()
+    public void OnApplicationQuit()
     {
-        // Runs whenever any T is destroyed, not only at quit.
+        // Runs at quit, before Unity destroys the objects; a T destroyed earlier is replaced.
         applicationIsQuitting = true;
     }
 }

@@ -17,7 +17,7 @@ public class OilSplashEvent : MonoBehaviour
         {
             if (oilSplash.isOver && Input.GetMouseButton(0))
             {
-				float xMovement = Mathf.Abs(Input.GetAxis("Mouse X") * Mathf.Abs(Input.GetAxis("Mouse Y")));
+				float xMovement = Mathf.Abs(Input.GetAxis("Mouse X")) + Mathf.Abs(Input.GetAxis("Mouse Y"));
                 xMovement = Mathf.Clamp(xMovement, 0, 0.5f);
                 var currentAlpha = oilSplash.himself.GetComponent<CanvasRenderer>().GetAlpha() - xMovement / 10;
                 currentAlpha = Mathf.Clamp01(currentAlpha);

@@ -85,6 +85,10 @@ public class ProgressionFloat
                                 yield return null;
                             }
 
+                            // A tween cancelled on its last frame stops too, without its end value or done.
+                            if (cancel)
+                                yield break;
+
                             {
                                 var valPrevious = valCurrent;
                                 valCurrent = valAfter;

@@ -16,7 +16,7 @@ public class Repeater
     {
         while (!cancel)
         {
-            if (Paused) yield return null;
+            while (Paused) yield return null;
 
             if (action != null) action();
 

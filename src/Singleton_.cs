@@ -29,8 +29,7 @@ public class Singleton_<T> : UnityEngine.MonoBehaviour
     /// </summary>
     public static T I { get { if (applicationIsQuitting) { return null; } lock (_lock) { if (_instance == null) { _instance = (T)FindObjectOfType(typeof(T)); if (_instance == null) { var _m = new UnityEngine.GameObject(); _instance = _m.AddComponent<T>(); _m.name = "(singleton) " + typeof(T).ToString(); UnityEngine.Object.DontDestroyOnLoad(_m); } } return _instance; } } }
     /// <summary>
-    /// Runs whenever any T component is destroyed, not only at quit, so a scene unload also sets
-    /// the flag.
+    /// Runs at quit, before Unity destroys the objects, so a scene unload leaves the flag unset.
     /// </summary>
-    public void OnDestroy() { applicationIsQuitting = true; }
+    public void OnApplicationQuit() { applicationIsQuitting = true; }
 }

@@ -122,7 +122,7 @@ namespace UnityEngine
     /// <summary>Plays only when the host has plugged a camera; its image is a uniform grey level.</summary>
     public class WebCamTexture : Object
     {
-        public WebCamTexture(int requestedWidth, int requestedHeight, int requestedFPS) { }
+        public WebCamTexture(int requestedWidth, int requestedHeight) { }
 
         public bool isPlaying { get; private set; }
         public int width => 640;

@@ -102,6 +102,10 @@ public class GameTests : Play
         Assert.InRange(Camera.main.orthographicSize, 4, 4.9f);
         Assert.Equal(0, shine.color.a);
         WaitFor<MissionCodeCache>();
+        while (shine.color.a < 0.995f)
+            Engine.RunFrame();
+        Do("key k", "wait 2");
+        Assert.Equal(0, shine.color.a);
     }
 
     [Fact]
@@ -175,6 +179,9 @@ public class GameTests : Play
             Assert.Null(Object.FindObjectOfType(typeof(MissionStick)));
             Assert.Null(Object.FindObjectOfType(typeof(MissionHideCam)));
         }
+        Start("MissionStick", "MissionHideCam");
+        Do("key space", "wait 20");
+        Assert.Null(Object.FindObjectOfType(typeof(Mission)));
     }
 
     [Fact]

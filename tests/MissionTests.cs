@@ -77,7 +77,7 @@ public class MissionTests : Play
     }
 
     [Fact]
-    public void AWrongKeyInACodeChangesNothing()
+    public void AWrongKeyInACodeChangesNothingAndQuickKeysKeepTheRowInOrder()
     {
         StartOneAnchor("MissionWEF");
         var mission = WaitFor<MissionEntrerCode>();
@@ -91,6 +91,12 @@ public class MissionTests : Play
         Do("key 2", "wait 0.3", "key 1");
         Assert.True(mission == null);
         Assert.Equal(0.3f, CursorX, 4);
+
+        StartOneAnchor("MissionVirus");
+        mission = WaitFor<MissionEntrerCode>();
+        Do("key 1", "key 2", "wait 0.3");
+        var row = mission.GetComponentsInChildren<Image>().Where(i => i.name.StartsWith("Button")).OrderBy(i => i.transform.localPosition.x);
+        Assert.Equal(new[] { "3", "4", "5", "6" }, row.Select(i => KeyOf(mission, i.name)));
     }
 
     [Fact]

@@ -9,6 +9,10 @@ public class PartsTests : Play
 {
     public class Keeper : Singleton_<Keeper> { }
 
+    public class Placed : Singleton_<Placed> { }
+
+    public class PlacedHost : MonoSingleton<PlacedHost> { }
+
     public class Counter { }
 
     static float Value(EasingType type, bool easeIn, bool easeOut, float t) => Spline.ScalarInterp(new[] { 0f, 10f }, t, type, easeIn, easeOut);
@@ -111,9 +115,15 @@ public class PartsTests : Play
         Assert.Contains("STARTING", Output.ToString());
         Do("wait 1.01");
         Assert.Equal(3, calls);
-        repeater.Cancel();
-        Do("wait 18.8");
+        repeater.Pause();
+        Do("wait 2");
         Assert.Equal(3, calls);
+        repeater.Unpause();
+        Do("wait 0.1");
+        Assert.Equal(4, calls);
+        repeater.Cancel();
+        Do("wait 16.7");
+        Assert.Equal(4, calls);
         Assert.DoesNotContain("DONE!", Output.ToString());
         Do("wait 0.3");
         Assert.Contains("DONE!", Output.ToString());
@@ -155,6 +165,8 @@ public class PartsTests : Play
         Assert.Equal(new Vector3(1, 0, 0), CRSpline.InterpConstantSpeed(pts, 0));
         Assert.Equal(4, CRSpline.InterpConstantSpeed(pts, 3f / 8).x, 4);
         Assert.Equal(new Vector3(9, 0, 0), CRSpline.InterpConstantSpeed(pts, 1));
+        var bent = new[] { new Vector3(0, 0, 0), new Vector3(0.1f, 0.3f, 0), new Vector3(0.7f, 0.2f, 0), new Vector3(1.3f, 0.9f, 0), new Vector3(2.2f, 0.4f, 0), new Vector3(3, 3, 0) };
+        Assert.Equal(2.2f, CRSpline.InterpConstantSpeed(bent, 1).x, 4);
 
         Gizmos.lines.Clear();
         QuadBez.GizmoDraw(a, b, c, 0.5f);
@@ -174,10 +186,15 @@ public class PartsTests : Play
         var coroutines = _Coroutines.Instance;
         Assert.Equal("(singleton) PartsTests+Keeper", keeper.name);
         Assert.Equal("Singletons", coroutines.name);
+        var placed = new GameObject().AddComponent<Placed>();
+        var placedHost = new GameObject().AddComponent<PlacedHost>();
+        Assert.Same(placed, Placed.I);
+        Assert.Same(placedHost, PlacedHost.Instance);
         Start();
         Assert.Same(keeper, Keeper.I);
         Assert.Same(coroutines, _Coroutines.Instance);
         Assert.True(keeper != null && coroutines != null);
+        Assert.True(Placed.I != null && PlacedHost.Instance != null);
     }
 
     [Fact]

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -19,6 +20,9 @@ public abstract class Play
         Console.SetOut(Output);
         Engine.Reset();
         Devices.gamepadDetected = false;
+        // Each test is a new run of the game: a quit that an earlier test played is forgotten.
+        foreach (var type in new[] { typeof(Play), typeof(Mission) }.SelectMany(t => t.Assembly.GetTypes()))
+            type.BaseType?.GetField("applicationIsQuitting", BindingFlags.NonPublic | BindingFlags.Static)?.SetValue(null, false);
     }
 
     protected static void Start(params string[] args) => Program.Start(args);
