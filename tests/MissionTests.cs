@@ -10,9 +10,12 @@ public class MissionTests : Play
 {
     static float GaugeOf(Mission mission) => mission.transform.Find("Gauge").localScale.x;
 
+    /// <summary>A code mission's row: the buttons shown, from left to right.</summary>
+    static IOrderedEnumerable<Image> Row(Mission mission) =>
+        mission.GetComponentsInChildren<Image>().Where(i => i.name.StartsWith("Button")).OrderBy(i => i.transform.localPosition.x);
+
     /// <summary>The front key of a code mission's row: the leftmost button shown.</summary>
-    static string FrontKey(Mission mission) =>
-        KeyOf(mission, mission.GetComponentsInChildren<Image>().Where(i => i.name.StartsWith("Button")).OrderBy(i => i.transform.localPosition.x).First().name);
+    static string FrontKey(Mission mission) => KeyOf(mission, Row(mission).First().name);
 
     [Fact]
     public void MashingOneKeyShowsItsSpriteAndFillsTheGauge()
@@ -95,8 +98,7 @@ public class MissionTests : Play
         StartOneAnchor("MissionVirus");
         mission = WaitFor<MissionEntrerCode>();
         Do("key 1", "key 2", "wait 0.3");
-        var row = mission.GetComponentsInChildren<Image>().Where(i => i.name.StartsWith("Button")).OrderBy(i => i.transform.localPosition.x);
-        Assert.Equal(new[] { "3", "4", "5", "6" }, row.Select(i => KeyOf(mission, i.name)));
+        Assert.Equal(new[] { "3", "4", "5", "6" }, Row(mission).Select(i => KeyOf(mission, i.name)));
     }
 
     [Fact]
