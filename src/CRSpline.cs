@@ -6,7 +6,7 @@ public static class CRSpline
 	{
 		int numSections = pts.Length - 3;
 		int tSec = Mathf.Min(Mathf.FloorToInt(t * numSections), numSections - 1);
-		float u = t * numSections - (float)tSec;
+		float u = t * numSections - tSec;
 		Vector3 a = pts[tSec];
 		Vector3 b = pts[tSec + 1];
 		Vector3 c = pts[tSec + 2];
@@ -41,7 +41,7 @@ public static class CRSpline
 			double starpoint = currLen / globalLength;
 			double endpoint = (currLen + segmentLength[tSec]) / globalLength;
 
-			u = (double)(t - starpoint) / (endpoint - starpoint);
+			u = (t - starpoint) / (endpoint - starpoint);
 			if((u < 0 || u > 1) && tSec < numSections)
 			{
 				currLen += segmentLength[tSec];
@@ -69,7 +69,7 @@ public static class CRSpline
 	{
 		int numSections = pts.Length - 3;
 		int tSec = Mathf.Min(Mathf.FloorToInt(t * numSections), numSections - 1);
-		float u = t * numSections - (float)tSec;
+		float u = t * numSections - tSec;
 		Vector3 a = pts[tSec];
 		Vector3 b = pts[tSec + 1];
 		Vector3 c = pts[tSec + 2];

@@ -12,7 +12,7 @@ public class CameraController : MonoBehaviour
         new ProgressionFloat(4f, 5f, .3f, x =>
         {
             Camera.main.orthographicSize = x;
-            var pos = (Vector3)UnityEngine.Random.insideUnitSphere / 3f;
+            var pos = UnityEngine.Random.insideUnitSphere / 3f;
             pos.z = Camera.main.transform.position.z;
             Camera.main.transform.position = pos;
         }, () => Camera.main.transform.position = new Vector3(0, 0, Camera.main.transform.position.z));

@@ -60,7 +60,7 @@ public class MissionCodeCache : Mission
         // Progress is the fraction of the pattern entered: 3 of 6 keys gives 0.5, and the gauge
         // reaches 1.0 when CurrentState equals the pattern length.
         if (objective.UpdateAndCheckInput())
-            gauge.SetValue((float)objective.CurrentState / (float)objective.Pattern.Length);
+            gauge.SetValue((float)objective.CurrentState / objective.Pattern.Length);
 
 
         // Success is checked before timeout, so completing the code on the last frame counts as a

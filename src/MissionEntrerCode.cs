@@ -71,7 +71,7 @@ public class MissionEntrerCode : Mission
         if (objective.UpdateAndCheckInput())
         {
             animButtons();
-            gauge.SetValue((float)objective.CurrentState / (float)objective.Pattern.Length);
+            gauge.SetValue((float)objective.CurrentState / objective.Pattern.Length);
         }
 
         // Success is tested before timeout, so finishing on the last frame wins.

@@ -21,7 +21,7 @@ public class Spaceship : MonoBehaviour
     {
         if (TitleScreen.Screen.IsShown) return;
 
-        var pos = (Vector2)UnityEngine.Random.insideUnitCircle / 20f;
+        var pos = UnityEngine.Random.insideUnitCircle / 20f;
         transform.position = pos;
 
         reactorLeft.sprite = sprites[UnityEngine.Random.Range(0, sprites.Length)];
