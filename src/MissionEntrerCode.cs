@@ -121,7 +121,7 @@ public class MissionEntrerCode : Mission
         // as it is.
         if (objective.CurrentState >= objective.Pattern.Length)
         {
-            for (int i = 0; i < 5; i++)
+            for (int i = 0; i < signals.Length; i++)
                 signals[i]?.Cancel();
             return;
         }

@@ -13,7 +13,7 @@ public class Sounds : MonoBehaviour
         MainTheme = transform.Find("MainTheme").GetComponent<AudioSource>();
 
         MissionSpawnSounds = new AudioClip[6];
-        for (var i = 1; i <= 6; i++)
+        for (var i = 1; i <= MissionSpawnSounds.Length; i++)
         {
             MissionSpawnSounds[i - 1] = Resources.Load<AudioClip>("Sounds/Alarm" + i);
         }
@@ -26,7 +26,7 @@ public class Sounds : MonoBehaviour
 
     public static AudioClip GetRandomMissionSpawnSound()
     {
-        var i = UnityEngine.Random.Range(0, 6);
+        var i = UnityEngine.Random.Range(0, MissionSpawnSounds.Length);
         return MissionSpawnSounds[i];
     }
 
