@@ -11,47 +11,47 @@ public class ProgressionFloat
 
     public bool Paused { get; private set; }
 
-    public ProgressionFloat(float valBefore, float valAfter, float time, Updated action1, Done action3 = null)
+    public ProgressionFloat(float valBefore, float valAfter, float time, Updated updated, Done done = null)
     {
-        Coroutines.Start(Start(valBefore, valAfter, time, null, EasingType.Sine, action1, null, action3));
+        Coroutines.Start(Start(valBefore, valAfter, time, null, EasingType.Sine, updated, null, done));
     }
 
-    public ProgressionFloat(float valBefore, float valAfter, float time, EasingType easingType, Updated action1, Done action3 = null)
+    public ProgressionFloat(float valBefore, float valAfter, float time, EasingType easingType, Updated updated, Done done = null)
     {
-        Coroutines.Start(Start(valBefore, valAfter, time, null, easingType, action1, null, action3));
+        Coroutines.Start(Start(valBefore, valAfter, time, null, easingType, updated, null, done));
     }
 
-    public ProgressionFloat(float valBefore, float valAfter, float time, float? resetDelay, Updated action1, Done action3 = null)
+    public ProgressionFloat(float valBefore, float valAfter, float time, float? resetDelay, Updated updated, Done done = null)
     {
-        Coroutines.Start(Start(valBefore, valAfter, time, resetDelay, EasingType.Sine, action1, null, action3));
+        Coroutines.Start(Start(valBefore, valAfter, time, resetDelay, EasingType.Sine, updated, null, done));
     }
 
-    public ProgressionFloat(float valBefore, float valAfter, float time, float? resetDelay, EasingType easingType, Updated action1, Done action3 = null)
+    public ProgressionFloat(float valBefore, float valAfter, float time, float? resetDelay, EasingType easingType, Updated updated, Done done = null)
     {
-        Coroutines.Start(Start(valBefore, valAfter, time, resetDelay, easingType, action1, null, action3));
+        Coroutines.Start(Start(valBefore, valAfter, time, resetDelay, easingType, updated, null, done));
     }
 
-    public ProgressionFloat(float valBefore, float valAfter, float time, Updated2 action2, Done action3 = null)
+    public ProgressionFloat(float valBefore, float valAfter, float time, Updated2 updatedWithDelta, Done done = null)
     {
-        Coroutines.Start(Start(valBefore, valAfter, time, null, EasingType.Sine, null, action2, action3));
+        Coroutines.Start(Start(valBefore, valAfter, time, null, EasingType.Sine, null, updatedWithDelta, done));
     }
 
-    public ProgressionFloat(float valBefore, float valAfter, float time, EasingType easingType, Updated2 action2, Done action3 = null)
+    public ProgressionFloat(float valBefore, float valAfter, float time, EasingType easingType, Updated2 updatedWithDelta, Done done = null)
     {
-        Coroutines.Start(Start(valBefore, valAfter, time, null, easingType, null, action2, action3));
+        Coroutines.Start(Start(valBefore, valAfter, time, null, easingType, null, updatedWithDelta, done));
     }
 
-    public ProgressionFloat(float valBefore, float valAfter, float time, float? resetDelay, Updated2 action2, Done action3 = null)
+    public ProgressionFloat(float valBefore, float valAfter, float time, float? resetDelay, Updated2 updatedWithDelta, Done done = null)
     {
-        Coroutines.Start(Start(valBefore, valAfter, time, resetDelay, EasingType.Sine, null, action2, action3));
+        Coroutines.Start(Start(valBefore, valAfter, time, resetDelay, EasingType.Sine, null, updatedWithDelta, done));
     }
 
-    public ProgressionFloat(float valBefore, float valAfter, float time, float? resetDelay, EasingType easingType, Updated2 action2, Done action3 = null)
+    public ProgressionFloat(float valBefore, float valAfter, float time, float? resetDelay, EasingType easingType, Updated2 updatedWithDelta, Done done = null)
     {
-        Coroutines.Start(Start(valBefore, valAfter, time, resetDelay, easingType, null, action2, action3));
+        Coroutines.Start(Start(valBefore, valAfter, time, resetDelay, easingType, null, updatedWithDelta, done));
     }
 
-    IEnumerator Start(float valBefore, float valAfter, float time, float? resetDelay, EasingType easingType, Updated action1, Updated2 action2, Done action3)
+    IEnumerator Start(float valBefore, float valAfter, float time, float? resetDelay, EasingType easingType, Updated updated, Updated2 updatedWithDelta, Done done)
     {
         var progress = 0f;
         {
@@ -79,8 +79,8 @@ public class ProgressionFloat
                                 valCurrent = Spline.ScalarInterp(pts, progress, easingType, true, true);
                                 progress += Time.deltaTime * rate;
 
-                                if (action1 != null) action1(valCurrent);
-                                if (action2 != null) action2(valCurrent, valCurrent - valPrevious);
+                                if (updated != null) updated(valCurrent);
+                                if (updatedWithDelta != null) updatedWithDelta(valCurrent, valCurrent - valPrevious);
 
                                 yield return null;
                             }
@@ -93,8 +93,8 @@ public class ProgressionFloat
                                 var valPrevious = valCurrent;
                                 valCurrent = valAfter;
 
-                                if (action1 != null) action1(valCurrent);
-                                if (action2 != null) action2(valCurrent, valCurrent - valPrevious);
+                                if (updated != null) updated(valCurrent);
+                                if (updatedWithDelta != null) updatedWithDelta(valCurrent, valCurrent - valPrevious);
                             }
                         }
                     }
@@ -102,12 +102,12 @@ public class ProgressionFloat
             }
         }
 
-        if (action3 != null) action3();
+        if (done != null) done();
 
         if (resetDelay != null)
         {
             yield return new WaitForSeconds((float)resetDelay);
-            Coroutines.Start(Start(valAfter, valBefore, time, null, easingType, action1, action2, null));
+            Coroutines.Start(Start(valAfter, valBefore, time, null, easingType, updated, updatedWithDelta, null));
         }
     }
 
@@ -138,7 +138,7 @@ public static class ProgressionFloat2
         Coroutines.Start( _Start(0f, 10f, 20f, null, EasingType.Sine, null, (() => { Debug.Log("DONE!"); })) );
     }
 
-    static IEnumerator _Start(float valBefore, float valAfter, float time, float? resetDelay, EasingType easingType, Updated action1, Done action2)
+    static IEnumerator _Start(float valBefore, float valAfter, float time, float? resetDelay, EasingType easingType, Updated updated, Done done)
     {
         var progress = 0f;
         {
@@ -151,24 +151,24 @@ public static class ProgressionFloat2
                         var valCurrent = Spline.ScalarInterp(pts, progress, easingType, true, true);
                         progress += Time.deltaTime * rate;
 
-                        if (action1 != null) action1(valCurrent);
+                        if (updated != null) updated(valCurrent);
                         yield return null;
                     }
 
                     {
                         var valCurrent = valAfter;
-                        if (action1 != null) action1(valCurrent);
+                        if (updated != null) updated(valCurrent);
                     }
                 }
             }
         }
 
-        if (action2 != null) action2();
+        if (done != null) done();
 
         if (resetDelay != null)
         {
             yield return new WaitForSeconds((float)resetDelay);
-            Coroutines.Start(_Start(valAfter, valBefore, time, null, easingType, action1, null));
+            Coroutines.Start(_Start(valAfter, valBefore, time, null, easingType, updated, null));
         }
     }
 }
