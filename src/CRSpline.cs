@@ -38,10 +38,10 @@ public static class CRSpline
 		double u = 0;
 		do
 		{
-			double starpoint = currLen / globalLength;
+			double startpoint = currLen / globalLength;
 			double endpoint = (currLen + segmentLength[tSec]) / globalLength;
 
-			u = (t - starpoint) / (endpoint - starpoint);
+			u = (t - startpoint) / (endpoint - startpoint);
 			if((u < 0 || u > 1) && tSec < numSections)
 			{
 				currLen += segmentLength[tSec];

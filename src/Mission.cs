@@ -43,7 +43,7 @@ public class Mission : UnityEngine.MonoBehaviour
 
     /// <summary>
     /// Initialize the mission.
-    /// Basic elements to connect the derived derived class to this class generic methods.
+    /// Basic elements to connect the derived class to this class generic methods.
     /// </summary>
     protected virtual void Init(MissionAnchors missionAnchor, float timer)
     {

@@ -61,17 +61,17 @@ public class MissionAnchors : MonoBehaviour
                 case "MissionButtonMashing":
                     damageZone.GetComponent<DamageDisplay>().startShine();
                     go = Instantiate(Resources.Load("Prefabs/Missions/" + availableMissions[k]), transform) as GameObject;
-                    var strs1 = new string[] { "hj", "xy" };
-                    var t2 = UnityEngine.Random.Range(0, strs1.Length);
-                    go.GetComponent<MissionButtonMashing>().Init(this, strs1[t2], 12, 0f);
+                    var mashingPatterns = new string[] { "hj", "xy" };
+                    var mashingIndex = UnityEngine.Random.Range(0, mashingPatterns.Length);
+                    go.GetComponent<MissionButtonMashing>().Init(this, mashingPatterns[mashingIndex], 12, 0f);
                     go.GetComponent<Panel>().Init(Panel.SpawnTypeEnum.SlideDownAndFadeIn);
                     break;
                 case "MissionVissezDroite":
                     damageZone.GetComponent<DamageDisplay>().startShine();
                     go = Instantiate(Resources.Load("Prefabs/Missions/" + availableMissions[k]), transform) as GameObject;
-                    var strs2 = new string[] { "hj", "xy" };
-                    var t3 = UnityEngine.Random.Range(0, strs2.Length);
-                    go.GetComponent<MissionButtonMashing>().Init(this, strs2[t3], 12, 0f);
+                    var screwPatterns = new string[] { "hj", "xy" };
+                    var screwIndex = UnityEngine.Random.Range(0, screwPatterns.Length);
+                    go.GetComponent<MissionButtonMashing>().Init(this, screwPatterns[screwIndex], 12, 0f);
                     go.GetComponent<Panel>().Init(Panel.SpawnTypeEnum.SlideDownAndFadeIn);
                     break;
                 case "MissionCheckup":
@@ -80,7 +80,7 @@ public class MissionAnchors : MonoBehaviour
                     var password = string.Empty;
                     var n = UnityEngine.Random.Range(4, 10);
 
-                    for (var kk = 0; kk < n; kk++)
+                    for (var i = 0; i < n; i++)
                     {
                         password += UnityEngine.Random.Range(0, 10);
                     }

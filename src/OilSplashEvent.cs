@@ -17,9 +17,9 @@ public class OilSplashEvent : MonoBehaviour
         {
             if (oilSplash.isOver && Input.GetMouseButton(0))
             {
-				float xMovement = Mathf.Abs(Input.GetAxis("Mouse X")) + Mathf.Abs(Input.GetAxis("Mouse Y"));
-                xMovement = Mathf.Clamp(xMovement, 0, 0.5f);
-                var currentAlpha = oilSplash.himself.GetComponent<CanvasRenderer>().GetAlpha() - xMovement / 10;
+				float movement = Mathf.Abs(Input.GetAxis("Mouse X")) + Mathf.Abs(Input.GetAxis("Mouse Y"));
+                movement = Mathf.Clamp(movement, 0, 0.5f);
+                var currentAlpha = oilSplash.himself.GetComponent<CanvasRenderer>().GetAlpha() - movement / 10;
                 currentAlpha = Mathf.Clamp01(currentAlpha);
                 oilSplash.himself.GetComponent<CanvasRenderer>().SetAlpha(currentAlpha);            
             }

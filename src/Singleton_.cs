@@ -27,7 +27,7 @@ public class Singleton_<T> : UnityEngine.MonoBehaviour
     /// new GameObject named "(singleton) " plus the type name, which DontDestroyOnLoad keeps across
     /// scene loads.
     /// </summary>
-    public static T I { get { if (applicationIsQuitting) { return null; } lock (_lock) { if (_instance == null) { _instance = (T)FindObjectOfType(typeof(T)); if (_instance == null) { var _m = new UnityEngine.GameObject(); _instance = _m.AddComponent<T>(); _m.name = "(singleton) " + typeof(T).ToString(); UnityEngine.Object.DontDestroyOnLoad(_m); } } return _instance; } } }
+    public static T I { get { if (applicationIsQuitting) { return null; } lock (_lock) { if (_instance == null) { _instance = (T)FindObjectOfType(typeof(T)); if (_instance == null) { var singleton = new UnityEngine.GameObject(); _instance = singleton.AddComponent<T>(); singleton.name = "(singleton) " + typeof(T).ToString(); UnityEngine.Object.DontDestroyOnLoad(singleton); } } return _instance; } } }
     /// <summary>
     /// Runs at quit, before Unity destroys the objects, so a scene unload leaves the flag unset.
     /// </summary>
