@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 1-4 and 12-14: the game from its title to its end, as the example runs it.
+/// The game from its title to its end, as the example runs it.
 /// </summary>
 public class GameTests : Play
 {

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Jobs 5-11: each mission played from the example's scene, then the rules they rest on.
+/// Each mission played from the example's scene, then the rules they rest on.
 /// </summary>
 public class MissionTests : Play
 {

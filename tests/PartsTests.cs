@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 15-21 and the Spline easing they rest on; the scene is the example's.
+/// The parts the game is built from and the Spline easing they rest on; the scene is the example's.
 /// </summary>
 public class PartsTests : Play
 {
